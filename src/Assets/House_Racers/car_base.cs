@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class car_base : MonoBehaviour 
+{
+	public bool raceison = false;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class gamegui : MonoBehaviour
+{
+	
+	public GUIStyle style1;
+	
+}
