@@ -267,8 +267,3 @@ public class car : MonoBehaviour
 		}
 	}
 }
-
-public enum WheelPosition {
-	Front,
-	Back}
-;
