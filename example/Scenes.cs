@@ -136,7 +136,7 @@ public static class Scenes
 		Trigger ("checkpoint_startfinish", OnLoop (0), 24).AddComponent (typeof(checkpoint_startfinish));
 		for (int i = 1; i <= numCheckpoints; i++)
 			((checkpoint)Trigger ("checkpoint" + i, OnLoop (i * 360 / (numCheckpoints + 1)), 24).AddComponent (typeof(checkpoint))).checkpoint_number = i;
-		Trigger ("water", loopCentre + new Vector3 (0, 0, 80), 30).AddComponent (typeof(water_trigger));
+		Trigger ("water", new Vector3 (62, 0, 5), 30).AddComponent (typeof(water_trigger));
 
 		new GameObject ("camera").AddComponent (typeof(car_camera));
 		new GameObject ("ingamemenu").AddComponent (typeof(ingamemenu));

@@ -156,7 +156,7 @@ namespace UnityEngine
 			float steer = wheels.Select (w => w.steerAngle).OrderByDescending (s => Math.Abs (s)).First ();
 			float wheelbase = Math.Max (wheels.Max (w => Vector3.Dot (w.transform.position, fwd)) - wheels.Min (w => Vector3.Dot (w.transform.position, fwd)), 0.5f);
 			float turn = vf * Mathf.Tan (steer * Mathf.Deg2Rad) / wheelbase;
-			vl += (-0.2f * turn * Math.Abs (vf) - vl) * 0.2f;
+			vl += (-0.25f * turn * Math.Abs (vf) - vl) * 0.2f;
 			Quaternion yaw = Quaternion.AngleAxis (turn * dt * Mathf.Rad2Deg, Vector3.up);
 			rb.rotation = yaw * rb.rotation;
 			fwd = yaw * fwd;
