@@ -27,6 +27,8 @@ public static class Game
 		menu.netplayers.Clear ();
 		Engine.quit = false;
 		Engine.Output = log = new StringWriter ();
+		foreach (string key in new[] { "up", "down", "left", "right", "space" })
+			Engine.Command ("release " + key);
 		Scenes.Register ();
 		Application.LoadLevel ("intro");
 		Engine.Frame ();

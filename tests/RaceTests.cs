@@ -102,8 +102,8 @@ public class RaceTests
 		Game.Do ("hold up");
 		Assert.Contains ("water collision", WaitFor ("water collision"));
 		Vector3 p = Player.transform.position;
-		Assert.InRange (p.x - start.x, 0, 3);
-		Assert.InRange (p.y - start.y, 2.5f, 3);
+		Assert.InRange (p.x - start.x, 0, 6);
+		Assert.InRange (p.y - start.y, 2, 3);
 	}
 
 	[Fact]

@@ -90,6 +90,8 @@ namespace UnityEngine
 			return IPAddress.Loopback.ToString ();
 		}
 
+		static string Address (IPEndPoint end) { return end.Address.MapToIPv4 ().ToString (); }
+
 		static void Accept (TcpListener l)
 		{
 			try {
@@ -97,7 +99,7 @@ namespace UnityEngine
 					TcpClient tcp = l.AcceptTcpClient ();
 					IPEndPoint remote = (IPEndPoint)tcp.Client.RemoteEndPoint;
 					Peer p = new Peer { tcp = tcp, writer = new StreamWriter (tcp.GetStream ()) { AutoFlush = true } };
-					p.player = new NetworkPlayer (Interlocked.Increment (ref lastId), remote.Address.ToString (), remote.Port);
+					p.player = new NetworkPlayer (Interlocked.Increment (ref lastId), Address (remote), remote.Port);
 					Write (p, "welcome\t" + p.player.id);
 					inbox.Enqueue (() => {
 						lock (peers)
@@ -119,7 +121,7 @@ namespace UnityEngine
 				try {
 					p.tcp.Connect (IP, remotePort);
 					p.writer = new StreamWriter (p.tcp.GetStream ()) { AutoFlush = true };
-					p.player = new NetworkPlayer (0, ((IPEndPoint)p.tcp.Client.RemoteEndPoint).Address.ToString (), remotePort);
+					p.player = new NetworkPlayer (0, Address ((IPEndPoint)p.tcp.Client.RemoteEndPoint), remotePort);
 				} catch (Exception e) {
 					inbox.Enqueue (() => {
 						peerType = NetworkPeerType.Disconnected;
@@ -146,7 +148,7 @@ namespace UnityEngine
 					if (f [0] == "welcome")
 						inbox.Enqueue (() => {
 							IPEndPoint local = (IPEndPoint)p.tcp.Client.LocalEndPoint;
-							player = new NetworkPlayer (int.Parse (f [1]), local.Address.ToString (), local.Port);
+							player = new NetworkPlayer (int.Parse (f [1]), Address (local), local.Port);
 							peerType = NetworkPeerType.Client;
 							Engine.Broadcast ("OnConnectedToServer");
 						});
