@@ -142,7 +142,7 @@ public class MenuTests
 		Game.Do ("show");
 		Assert.Equal (4, mesh.vertices.Length);
 		Assert.Equal (6, mesh.triangles.Length);
-		Assert.Equal (0.3f, Vector3.Distance (mesh.vertices [0], mesh.vertices [1]), 3);
+		Assert.Equal (0.3f, (mesh.vertices [0] - mesh.vertices [1]).magnitude, 3);
 		Assert.Equal (2, mesh.vertices [2].x);
 	}
 }

@@ -27,10 +27,10 @@ public class RaceTests
 		Game.Race (1, 3);
 		Game.Do ("wait 2");
 		Vector3[] starts = Enumerable.Range (1, 6).Select (i => GameObject.Find ("startpoint" + i).transform.position).ToArray ();
-		int[] used = level_logic.startlinecars.Select (c => System.Array.FindIndex (starts, s => Vector3.Distance (s, c.transform.position) < 0.1f)).ToArray ();
+		int[] used = level_logic.startlinecars.Select (c => System.Array.FindIndex (starts, s => (s - c.transform.position).magnitude < 0.1f)).ToArray ();
 		Assert.Equal (4, used.Distinct ().Count (i => i >= 0));
 		Assert.Same (Player.transform, car_camera.target);
-		Assert.InRange (Vector3.Distance (GameObject.Find ("camera").transform.position, Player.transform.position), 8, 12);
+		Assert.InRange ((GameObject.Find ("camera").transform.position - Player.transform.position).magnitude, 8, 12);
 	}
 
 	[Fact]

@@ -27,7 +27,6 @@ namespace UnityEngine
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
@@ -97,7 +96,6 @@ namespace UnityEngine
 			return v + q.w * t + Vector3.Cross (u, t);
 		}
 
-		public override string ToString () { return eulerAngles.ToString (); }
 	}
 
 	public struct Rect
@@ -124,8 +122,7 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center, extents;
-		public Vector3 size { get { return extents * 2; } }
+		public Vector3 extents;
 	}
 
 	public static class Mathf

@@ -89,7 +89,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform;
 
-		public GameObject () : this ("New Game Object") { }
 		public GameObject (string name)
 		{
 			this.name = name;
@@ -206,7 +205,7 @@ namespace UnityEngine
 			set { lrot = up == null ? value : Quaternion.Inverse (up.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 InverseTransformPoint (Vector3 p) { return Quaternion.Inverse (rotation) * (p - position); }
 

@@ -18,7 +18,7 @@ public static class peer
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine ()) != null && line != "quit")
 			if (line == "where")
-				Console.WriteLine ("car at " + Enumerable.Range (1, 6).Select (i => GameObject.Find ("startpoint" + i)).OrderBy (p => Vector3.Distance (p.transform.position, level_logic.raceplayercar.transform.position)).First ().name);
+				Console.WriteLine ("car at " + Enumerable.Range (1, 6).Select (i => GameObject.Find ("startpoint" + i)).OrderBy (p => (p.transform.position - level_logic.raceplayercar.transform.position).magnitude).First ().name);
 			else
 				Engine.Command (line);
 		Network.Disconnect ();
