@@ -180,7 +180,6 @@ namespace UnityEngine
 		{
 			if (peerType == NetworkPeerType.Disconnected)
 				return;
-			bool wasServer = isServer;
 			if (listener != null)
 				listener.Stop ();
 			listener = null;
@@ -247,7 +246,7 @@ namespace UnityEngine
 		static void Run (string name, object[] args)
 		{
 			foreach (MonoBehaviour b in Engine.Behaviours ())
-				if (b.go.live && b.networkView != null && Engine.Has (b, name))
+				if (b.go.live && b.networkView != null)
 					Engine.Send (b, name, args);
 		}
 

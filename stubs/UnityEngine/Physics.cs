@@ -176,8 +176,9 @@ namespace UnityEngine
 		static void Triggers ()
 		{
 			BoxCollider[] all = Engine.live.ToArray ().SelectMany (g => g.components.OfType<BoxCollider> ()).ToArray ();
+			BoxCollider[] bodies = all.Where (c => !c.isTrigger && Body (c) != null).ToArray ();
 			foreach (BoxCollider t in all.Where (c => c.isTrigger))
-				foreach (BoxCollider c in all.Where (c => !c.isTrigger && Body (c) != null)) {
+				foreach (BoxCollider c in bodies) {
 					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider> (t, c);
 					if (!Overlap (t, c))
 						touching.Remove (pair);
