@@ -76,7 +76,7 @@ public class RaceTests
 	public void CheckpointsCountInOrderAndALapNeedsTheLastOne ()
 	{
 		Game.Start ();
-		Game.Race (1, 1);
+		Game.Race (2, 1);
 		Game.Do ("wait 1");
 		checkpoint_handle h = Player.GetComponent<checkpoint_handle> ();
 		Assert.Equal (0, h.lastcheckpoint);
@@ -86,8 +86,17 @@ public class RaceTests
 		h.Checkpoint (2, Vector3.zero, Quaternion.identity);
 		h.Checkpoint (3, Vector3.zero, Quaternion.identity);
 		h.StartFinishCheck (Vector3.zero, Quaternion.identity);
-		Assert.False (level_logic.displayhighscore);
+		Assert.Equal (1, Game.Get (h, "currentlap"));
 		h.Checkpoint (4, Vector3.zero, Quaternion.identity);
+		h.StartFinishCheck (Vector3.zero, Quaternion.identity);
+		Assert.Equal (2, Game.Get (h, "currentlap"));
+		// the next lap needs its checkpoints again, in order
+		h.Checkpoint (3, Vector3.zero, Quaternion.identity);
+		Assert.Equal (0, h.lastcheckpoint);
+		h.StartFinishCheck (Vector3.zero, Quaternion.identity);
+		Assert.False (level_logic.displayhighscore);
+		for (int i = 1; i <= 4; i++)
+			h.Checkpoint (i, Vector3.zero, Quaternion.identity);
 		h.StartFinishCheck (Vector3.zero, Quaternion.identity);
 		Assert.True (level_logic.displayhighscore);
 		Assert.False (Player.GetComponent<car_base> ().raceison);
@@ -153,7 +162,14 @@ public class RaceTests
 		Game.Do ("wait 2");
 		Assert.InRange (stuck.transform.position.z - before.z, 5.9f, 6.1f);
 		stuck.rigidbody.isKinematic = false;
-		Game.Do ("wait 30");
+		Game.Do ("wait 6");
+		// a car that drives on and slows down for a moment is not stuck
+		GameObject driving = level_logic.startlinecars [2];
+		before = driving.transform.position;
+		driving.rigidbody.velocity = Vector3.zero;
+		Game.Do ("wait 0.02");
+		Assert.InRange ((driving.transform.position - before).magnitude, 0, 1);
+		Game.Do ("wait 24");
 		System.Array rows = (System.Array)Game.Get (new highscore (), "m_highscore");
 		string[] names = rows.Cast<object> ().Select (r => (string)Game.Get (r, "playername")).ToArray ();
 		Assert.Equal (5, names.Intersect (new[] { "Rusty", "Blaze", "Turbo", "Dusty", "Zippy", "Nitro" }).Count ());

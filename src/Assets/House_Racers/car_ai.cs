@@ -268,6 +268,7 @@ public class car_ai : MonoBehaviour
 			stuck = Time.timeSinceLevelLoad;
 			scheck = true;
 		}
+		if (localAngularVel.magnitude >= 2.0f) { scheck = false; }
 		
 		if (rigidbody.velocity.magnitude < 2.0f && Time.timeSinceLevelLoad - stuck > 4.0f)
 		{

@@ -91,7 +91,7 @@ public class checkpoint_handle : MonoBehaviour
 					m_checkpoints[0].rot = rot;
 					currentlap++;
 					lastcheckpoint = 0;
-					m_checkpoints[1].valid = false;
+					for (int i = 1; i < n - 1; i++) { m_checkpoints[i].valid = false; }
 				}
 			}
 			else
