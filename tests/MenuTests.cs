@@ -68,6 +68,7 @@ public class MenuTests
 		Game.Trial ();
 		Game.Do ("click Single Player", "wait 1");
 		menu m = Game.Find<menu> ();
+		Vector3 six = m.car6.transform.position;
 		Assert.Equal (m.showroom.position, m.car1.transform.position);
 		Assert.InRange (m.car1.transform.eulerAngles.y, 19, 21);
 		Game.Do ("click Prev Car");
@@ -75,6 +76,7 @@ public class MenuTests
 		Assert.True (Game.Shows ("button \"OK\" (462,658,100,20) disabled"));
 		Assert.Equal (new Vector3 (-20, 0, 10), m.car1.transform.position);
 		Game.Do ("click Next Car");
+		Assert.Equal (six, m.car6.transform.position);
 		Assert.Equal (1, HouseRacers.playerselectedcar);
 		Game.Do ("click OK");
 		Assert.True (Game.Shows ("box \"Select Level\""));

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -126,11 +127,15 @@ public class MultiplayerTests : IDisposable
 		while (fifth.ReadLine () != null) {
 		}
 		Assert.Equal (4, Network.connections.Length);
-		foreach (TcpClient c in more)
-			c.Close ();
 
+		// each client of this machine is listed on its own, and Guest's ready is Guest's alone
 		client.Do ("click Ready!");
 		ServerUntil ("label \"ready\"");
+		Assert.True (Game.Shows ("box \"Clients connected 4\""));
+		Assert.Equal (3, GUI.screen.Count (l => l.Contains ("label \"not ready\"")));
+		foreach (TcpClient c in more)
+			c.Close ();
+		ServerUntil ("box \"Clients connected 1\"");
 		Assert.Contains ("Loaded level livingroom", Game.Do ("click Go!"));
 		client.Until ("Loaded level livingroom");
 	}

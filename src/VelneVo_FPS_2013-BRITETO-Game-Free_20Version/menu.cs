@@ -115,24 +115,24 @@ public class menu : MonoBehaviour {
 		cars[1].initialrot=car1.transform.rotation;
 		cars[1].go=car1;
 		
-		cars[2].initialpos=car1.transform.position;
-		cars[2].initialrot=car1.transform.rotation;
+		cars[2].initialpos=car2.transform.position;
+		cars[2].initialrot=car2.transform.rotation;
 		cars[2].go=car2;
 		
-		cars[3].initialpos=car1.transform.position;
-		cars[3].initialrot=car1.transform.rotation;
+		cars[3].initialpos=car3.transform.position;
+		cars[3].initialrot=car3.transform.rotation;
 		cars[3].go=car3;
 		
-		cars[4].initialpos=car1.transform.position;
-		cars[4].initialrot=car1.transform.rotation;
+		cars[4].initialpos=car4.transform.position;
+		cars[4].initialrot=car4.transform.rotation;
 		cars[4].go=car4;
 		
-		cars[5].initialpos=car1.transform.position;
-		cars[5].initialrot=car1.transform.rotation;
+		cars[5].initialpos=car5.transform.position;
+		cars[5].initialrot=car5.transform.rotation;
 		cars[5].go=car5;
 		
-		cars[6].initialpos=car1.transform.position;
-		cars[6].initialrot=car1.transform.rotation;
+		cars[6].initialpos=car6.transform.position;
+		cars[6].initialrot=car6.transform.rotation;
 		cars[6].go=car6;
 	}
 	
@@ -649,7 +649,7 @@ public class menu : MonoBehaviour {
 			
 			
 			for(int t=0;t<netplayers.Count;t++){
-				if (netplayers[t].netplayer.ipAddress==player.ipAddress){
+				if (netplayers[t].netplayer==player){
 					 netplayers[t].playername=name;
 					 netplayers[t].readystatus=ready;
 				}
@@ -708,12 +708,13 @@ public class menu : MonoBehaviour {
 		Debug.Log("Player " + playerCount + " connected from " + player.ipAddress + ":" + player.port);
 		if (Network.connections.Length>4){
 			Network.CloseConnection(player, true);
+			return;
 		}
 		
 		//add to player list
 		bool found=false;
 		for(int t=0;t<netplayers.Count;t++){
-			if (netplayers[t].netplayer.ipAddress==player.ipAddress){
+			if (netplayers[t].netplayer==player){
 				 found=true;
 			}
 		}

@@ -51,7 +51,7 @@ public class level_logic : MonoBehaviour
 	
 	private Transform GetRandomStartPosition()
 	{
-		int n = Random.Range(0,startpositions.Count - 1);
+		int n = Random.Range(0,startpositions.Count);
 		Transform t = startpositions[n];
 		startpositions.RemoveAt(n);
 		return t;
@@ -59,7 +59,7 @@ public class level_logic : MonoBehaviour
 	
 	private GameObject GetRandomAICar()
 	{
-		int n = Random.Range(0,aicars.Count - 1);
+		int n = Random.Range(0,aicars.Count);
 		GameObject t = aicars[n];
 		aicars.RemoveAt(n);
 		return t;
@@ -346,7 +346,7 @@ public class level_logic : MonoBehaviour
 	[RPC] 
 	private void RPC_AssignStartPosition(NetworkPlayer player,int position)
 	{
-		if (Network.player.ipAddress == player.ipAddress)
+		if (Network.player == player)
 		{
 			int pos = position;
 			
