@@ -74,6 +74,8 @@ namespace UnityEngine
 		public Color[] colors = new Color[0];
 		public Bounds bounds;
 
+		public void Clear () { verts = new Vector3[0]; triangles = new int[0]; colors = new Color[0]; }
+
 		public Vector3[] vertices {
 			get { return verts; }
 			set {

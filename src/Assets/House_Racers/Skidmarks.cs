@@ -50,6 +50,9 @@ public class Skidmarks : MonoBehaviour
 	{
 		int index = numMarks % maxMarks;
 		markSection curr = skidmarks[index];
+		foreach (markSection s in skidmarks)	// a section that joined the old mark here starts a strip now
+			if (s.lastIndex == index)
+				s.lastIndex = -1;
 		curr.pos = pos + normal * groundOffset;
 		curr.normal = normal;
 		curr.intensity = Mathf.Clamp01 (intensity);
@@ -102,6 +105,7 @@ public class Skidmarks : MonoBehaviour
 			q++;
 		}
 
+		mesh.Clear ();
 		mesh.vertices = vertices;
 		mesh.colors = colors;
 		mesh.triangles = triangles;

@@ -95,7 +95,8 @@ public class car_ai : MonoBehaviour
 		audioSource = audio;
 		if (audioSource == null)
 			Debug.LogError("No audio source");
-		audioSource.volume = 0.75f;
+		else
+			audioSource.volume = 0.75f;
 		
 		GetWaypoints();
 		ai_speed_var = Random.Range (-30.0f, 40.0f);

@@ -52,7 +52,7 @@ public class highscore : MonoBehaviour
 			string line = "";
 			line += (i+1).ToString();
 			line += "  " +string.Format("{0,15}",m_highscore[i].playername);
-			line += "  " +string.Format("{0:0.00 ; 0,15 }", m_highscore[i].finishtime);
+			line += "  " +string.Format("{0,15:0.00}", m_highscore[i].finishtime);
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 			GUI.Label(r2,line);
 			

@@ -65,9 +65,9 @@ public class car : MonoBehaviour
 				audioSource = audio; 
 				if (audioSource == null) {
 						Debug.LogError ("No audio source");
+				} else {
+						audioSource.volume = 0.75f;
 				}
-				
-				audioSource.volume = 0.75f;
 	
 		}
 		
