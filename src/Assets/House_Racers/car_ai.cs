@@ -171,30 +171,30 @@ public class car_ai : MonoBehaviour
 		wheelData.m_collider.motorTorque = 0;
 		wheelData.m_collider.suspensionDistance = 0.3F;
 		
-		JointSpring temp_jspring = new JointSpring();
-		temp_jspring.damper = 50.0f;
-		temp_jspring.spring = 5000.0f;
-		wheelData.m_collider.suspensionSpring = temp_jspring;
+		JointSpring spring = new JointSpring();
+		spring.damper = 50.0f;
+		spring.spring = 5000.0f;
+		wheelData.m_collider.suspensionSpring = spring;
 		
-		WheelFrictionCurve temp_wheel = new WheelFrictionCurve();
-		temp_wheel.asymptoteSlip = 2.0f;
-		temp_wheel.asymptoteValue = 10000.0f;
-		temp_wheel.extremumSlip = 1.0f;
-		temp_wheel.extremumValue = 20000.0f;
-		temp_wheel.stiffness = 1;
-		wheelData.m_collider.forwardFriction = temp_wheel;
+		WheelFrictionCurve forwardFriction = new WheelFrictionCurve();
+		forwardFriction.asymptoteSlip = 2.0f;
+		forwardFriction.asymptoteValue = 10000.0f;
+		forwardFriction.extremumSlip = 1.0f;
+		forwardFriction.extremumValue = 20000.0f;
+		forwardFriction.stiffness = 1;
+		wheelData.m_collider.forwardFriction = forwardFriction;
 		
-		WheelFrictionCurve temp_wheel2 = new WheelFrictionCurve();
-		temp_wheel2.asymptoteSlip = 2.0f;
-		temp_wheel2.asymptoteValue = 10000.0f;
-		temp_wheel2.extremumSlip = 1.0f;
-		temp_wheel2.extremumValue = 20000.0f;
+		WheelFrictionCurve sidewaysFriction = new WheelFrictionCurve();
+		sidewaysFriction.asymptoteSlip = 2.0f;
+		sidewaysFriction.asymptoteValue = 10000.0f;
+		sidewaysFriction.extremumSlip = 1.0f;
+		sidewaysFriction.extremumValue = 20000.0f;
 		if (wheelData.m_wheeltype == WheelPosition.Front)
-		{ temp_wheel2.stiffness = 0.007f; }
+		{ sidewaysFriction.stiffness = 0.007f; }
 		else
-		{ temp_wheel2.stiffness = 0.008f; }
+		{ sidewaysFriction.stiffness = 0.008f; }
 		
-		wheelData.m_collider.sidewaysFriction = temp_wheel2;
+		wheelData.m_collider.sidewaysFriction = sidewaysFriction;
 		
 		wheelData.m_collider.transform.rotation = Quaternion.AngleAxis(90,new Vector3(0,1,0));
 		
@@ -213,16 +213,16 @@ public class car_ai : MonoBehaviour
 		else if (accel < 0)
 		{ rigidbody.AddRelativeForce(5000.0f * accel, 0, 0); }
 		
-		foreach (WheelData temp in m_wheels)
+		foreach (WheelData wheelData in m_wheels)
 		{
-			if (temp.m_wheeltype == WheelPosition.Front)
+			if (wheelData.m_wheeltype == WheelPosition.Front)
 			{
 				// Breakling
-				if (carbreak) { temp.m_collider.brakeTorque = 1000; }
-				else { temp.m_collider.brakeTorque = 0; }
+				if (carbreak) { wheelData.m_collider.brakeTorque = 1000; }
+				else { wheelData.m_collider.brakeTorque = 0; }
 			}
 			
-			temp.m_collider.steerAngle = steer * temp.m_maxSteer;
+			wheelData.m_collider.steerAngle = steer * wheelData.m_maxSteer;
 		}
 	}
 	
@@ -241,19 +241,19 @@ public class car_ai : MonoBehaviour
 	//########################################################################################################
 	
 	void update_wheel_graphics () {
-		foreach (WheelData temp in m_wheels)
+		foreach (WheelData wheelData in m_wheels)
 		{
-			temp.rotation = Mathf.Repeat(
-				temp.rotation + Time.fixedDeltaTime * temp.m_collider.rpm * 360.0f / 60.0f, 360.0f);
+			wheelData.rotation = Mathf.Repeat(
+				wheelData.rotation + Time.fixedDeltaTime * wheelData.m_collider.rpm * 360.0f / 60.0f, 360.0f);
 			
 			Quaternion rot1 = Quaternion.AngleAxis(270, new Vector3 (1,0,0));
-			Quaternion rot2 = Quaternion.AngleAxis(temp.rotation, new Vector3 (0,1,0));
-			Quaternion rot3 = Quaternion.AngleAxis(180.0f + temp.m_collider.steerAngle, new Vector3 (0,0,1));
-			Quaternion rot4 = Quaternion.AngleAxis(temp.m_gameobj.transform.rotation.eulerAngles.y + 90, new Vector3 (0,1,0));
-			Quaternion rot5 = Quaternion.AngleAxis(-temp.m_gameobj.transform.rotation.eulerAngles.z, new Vector3 (1,0,0));	
+			Quaternion rot2 = Quaternion.AngleAxis(wheelData.rotation, new Vector3 (0,1,0));
+			Quaternion rot3 = Quaternion.AngleAxis(180.0f + wheelData.m_collider.steerAngle, new Vector3 (0,0,1));
+			Quaternion rot4 = Quaternion.AngleAxis(wheelData.m_gameobj.transform.rotation.eulerAngles.y + 90, new Vector3 (0,1,0));
+			Quaternion rot5 = Quaternion.AngleAxis(-wheelData.m_gameobj.transform.rotation.eulerAngles.z, new Vector3 (1,0,0));	
 			Quaternion rot = rot4 * rot5 * rot1 * rot3 * rot2;
 			
-			temp.wheeltransform.rotation = rot;
+			wheelData.wheeltransform.rotation = rot;
 		}
 	}
 	
@@ -262,24 +262,24 @@ public class car_ai : MonoBehaviour
 	void Update () {
 		if (!cbase.raceison) { return; }
 		
-		Vector3 localAngularVel = rigidbody.velocity;
+		Vector3 velocity = rigidbody.velocity;
 
-		if (localAngularVel.magnitude < 2.0f && scheck == false)
+		if (velocity.magnitude < 2.0f && scheck == false)
 		{
 			stuck = Time.timeSinceLevelLoad;
 			scheck = true;
 		}
-		if (localAngularVel.magnitude >= 2.0f) { scheck = false; }
+		if (velocity.magnitude >= 2.0f) { scheck = false; }
 		
 		if (rigidbody.velocity.magnitude < 2.0f && Time.timeSinceLevelLoad - stuck > 4.0f)
 		{
 			scheck = false;
 			rigidbody.velocity = new Vector3(0.0f,0.0f,0.0f);
-			Vector3 temp2 = transform.localRotation.eulerAngles;
-			temp2.x = 0.0f;
-			temp2.y = Mathf.Repeat(temp2.y, 360);
-			temp2.z = 0.0f;
-			transform.localRotation = Quaternion.Euler(temp2);
+			Vector3 eulerAngles = transform.localRotation.eulerAngles;
+			eulerAngles.x = 0.0f;
+			eulerAngles.y = Mathf.Repeat(eulerAngles.y, 360);
+			eulerAngles.z = 0.0f;
+			transform.localRotation = Quaternion.Euler(eulerAngles);
 			transform.localPosition = transform.localPosition + Vector3.up + new Vector3 (Random.Range(-5,5), 0, 6);
 		}
 	}
@@ -307,18 +307,18 @@ public class car_ai : MonoBehaviour
 	
 	private void update_skidmarks()
 	{
-		foreach (WheelData temp in m_wheels)
+		foreach (WheelData wheelData in m_wheels)
 		{
 			WheelHit hit = new WheelHit();
-			if (temp.m_collider.GetGroundHit(out hit))
+			if (wheelData.m_collider.GetGroundHit(out hit))
 			{
 				if (Mathf.Abs(hit.sidewaysSlip) > 3.5f)
-					temp.lastSkidMark = m_skidmarks.AddSkidMark(hit.point, hit.normal, (Mathf.Abs(hit.sidewaysSlip) - 3.5f) * 2, temp.lastSkidMark);
+					wheelData.lastSkidMark = m_skidmarks.AddSkidMark(hit.point, hit.normal, (Mathf.Abs(hit.sidewaysSlip) - 3.5f) * 2, wheelData.lastSkidMark);
 				else
-					temp.lastSkidMark = -1;
+					wheelData.lastSkidMark = -1;
 			}
 			else
-				temp.lastSkidMark = -1;
+				wheelData.lastSkidMark = -1;
 		}
 	}
 	
