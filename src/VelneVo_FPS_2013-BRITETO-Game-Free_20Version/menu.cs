@@ -217,8 +217,8 @@ public class menu : MonoBehaviour {
 			activemenu=menus.update_check;
 		}
 		
-		Rect xx=new Rect(x+(w-bw),y+160,bw*2,bh);
-		if (GUI.Button(xx,"About")){
+		Rect about=new Rect(x+(w-bw),y+160,bw*2,bh);
+		if (GUI.Button(about,"About")){
 			audio.PlayOneShot(click);
 			activemenu=menus.aboutbox;
 		}
@@ -230,8 +230,8 @@ public class menu : MonoBehaviour {
 		}
 		
 		GUI.skin.label.alignment=TextAnchor.MiddleCenter;
-		Rect xxx=new Rect(x,y+220,w*2,20);
-		GUI.Label(xxx,"v."+HouseRacers.version);
+		Rect versionlabel=new Rect(x,y+220,w*2,20);
+		GUI.Label(versionlabel,"v."+HouseRacers.version);
 	}
 	
 	void drawOptionsMenu(){
@@ -341,14 +341,14 @@ public class menu : MonoBehaviour {
 		HouseRacers.numAIoponents=(int)GUI.HorizontalSlider(NpcsSlider,HouseRacers.numAIoponents,1,5);
 		GUI.enabled=true;
 		
-		Rect MetersLabel=new Rect(selectLevelBoxBG.x+20+200,selectLevelBoxBG.y+10,160,20);
-		GUI.Label(MetersLabel,"Laps "+HouseRacers.numLaps);
-		Rect MetersSlider=new Rect(selectLevelBoxBG.x+20+200,selectLevelBoxBG.y+30,160,10);
-		HouseRacers.numLaps=(int)GUI.HorizontalSlider(MetersSlider,HouseRacers.numLaps,1,10);
+		Rect LapsLabel=new Rect(selectLevelBoxBG.x+20+200,selectLevelBoxBG.y+10,160,20);
+		GUI.Label(LapsLabel,"Laps "+HouseRacers.numLaps);
+		Rect LapsSlider=new Rect(selectLevelBoxBG.x+20+200,selectLevelBoxBG.y+30,160,10);
+		HouseRacers.numLaps=(int)GUI.HorizontalSlider(LapsSlider,HouseRacers.numLaps,1,10);
 		 
 		
 		float Mx=Screen.width*10f/100f;
-		float Wx=(float)(Screen.width-(Mx*5))/4;
+		float Wx=(Screen.width-(Mx*5))/4;
 		
 		float Rx_pos=Screen.height/2;
 		Rx_pos-=5;
@@ -548,18 +548,18 @@ public class menu : MonoBehaviour {
 				}
 			}
 			if (readytoplay){
-				string temp="";
+				string levelname="";
 				int prefix=0;
-				if(HouseRacers.playerselectedlevel==HouseRacersLevels.Attic){temp="attic";prefix=3;}
-				if(HouseRacers.playerselectedlevel==HouseRacersLevels.Garden){temp="garden";prefix=2;}
-				if(HouseRacers.playerselectedlevel==HouseRacersLevels.Pool){temp="pool";prefix=1;}
-				if(HouseRacers.playerselectedlevel==HouseRacersLevels.LivingRoom){temp="livingroom";prefix=4;}
-				if(HouseRacers.playerselectedlevel==HouseRacersLevels.Hills){temp="hills";prefix=5;}
-				if(HouseRacers.playerselectedlevel==HouseRacersLevels.Race2){temp="race2";prefix=6;}
+				if(HouseRacers.playerselectedlevel==HouseRacersLevels.Attic){levelname="attic";prefix=3;}
+				if(HouseRacers.playerselectedlevel==HouseRacersLevels.Garden){levelname="garden";prefix=2;}
+				if(HouseRacers.playerselectedlevel==HouseRacersLevels.Pool){levelname="pool";prefix=1;}
+				if(HouseRacers.playerselectedlevel==HouseRacersLevels.LivingRoom){levelname="livingroom";prefix=4;}
+				if(HouseRacers.playerselectedlevel==HouseRacersLevels.Hills){levelname="hills";prefix=5;}
+				if(HouseRacers.playerselectedlevel==HouseRacersLevels.Race2){levelname="race2";prefix=6;}
 				Network.RemoveRPCsInGroup(0);
 				Network.RemoveRPCsInGroup(1);
 				prefix=1;
-				networkView.RPC("RPC_GoLevel", RPCMode.All, temp, prefix);
+				networkView.RPC("RPC_GoLevel", RPCMode.All, levelname, prefix);
 			}
 		}
 		
@@ -828,8 +828,8 @@ public class menu : MonoBehaviour {
 	
 	void LoadUpdate(){
 		updatestarted=true;
-		string blaat = "http://www.houseracers.example/update/houseracers.xml";
-		WWW www=new WWW(blaat);
+		string url = "http://www.houseracers.example/update/houseracers.xml";
+		WWW www=new WWW(url);
 		
 		// wait for download to complete
 		while (www.isDone==false)
