@@ -60,7 +60,6 @@ using UnityEngine;
          
          string minutes = ((int)currentTime / 60).ToString ("00");
 		string seconds = ((int)currentTime % 60).ToString ("00");
-		string temp=minutes+":"+seconds;
-		return temp;	
+		return minutes+":"+seconds;	
 	}
    }

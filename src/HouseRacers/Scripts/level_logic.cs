@@ -348,16 +348,14 @@ public class level_logic : MonoBehaviour
 	{
 		if (Network.player == player)
 		{
-			int pos = position;
-			
 			Transform tf = startpoint2;
-			if (pos == 2)
+			if (position == 2)
 				tf = startpoint2;
-			if (pos == 3)
+			if (position == 3)
 				tf = startpoint3;
-			if (pos == 4)
+			if (position == 4)
 				tf = startpoint4;
-			if (pos == 5)
+			if (position == 5)
 				tf = startpoint5;
 			
 			GameObject playercarprefab = car1prefab;

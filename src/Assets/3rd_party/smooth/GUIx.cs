@@ -22,12 +22,11 @@ public class GUIx
 		Vector2 topLeft, 
 		Vector2 size)
 	{
-		Rect revVal = new Rect(
+		return new Rect(
 			topLeft.x, 
 			topLeft.y, 
 			size.x, 
 			size.y);
-		return revVal;
 	}
 
 	/// <summary> 
