@@ -12,10 +12,10 @@ public class car : MonoBehaviour
 		public float m_maxSteer;     
 		public WheelPosition m_wheeltype;//front or back wheel ?
 		public GameObject m_gameobj; //the object of the WheelCollider
-		public WheelCollider m_collider; // checked
-		public Vector3 m_center; //checked
+		public WheelCollider m_collider;
+		public Vector3 m_center;
 		public float m_radius;
-		public Transform wheeltransform; //checked
+		public Transform wheeltransform;
 		
 	}
 	
